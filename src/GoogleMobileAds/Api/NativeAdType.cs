@@ -1,0 +1,10 @@
+namespace GoogleMobileAds.Api
+{
+	/// <summary>
+	/// The only native ad format listed.
+	/// </summary>
+	public enum NativeAdType
+	{
+		CustomTemplate
+	}
+}

@@ -1,0 +1,32 @@
+using UnityEngine;
+
+/// <summary>
+/// One grid cell: its fixed index, its mark state, and its pooled cross object, if any.
+/// </summary>
+public class MapCell
+{
+	// 맵 한칸이 가지는 인덱스 값과 State를 가짐
+	public Vector2Int Index { get; private set; }
+	public CellState State { get; set; }
+	public PoolableObject Cross { get; set; }
+
+	public MapCell(Vector2Int index)
+	{
+		Index = index;
+	}
+
+	public void DisposeCross()
+	{
+		// Cross must be set before this is called.
+		Cross.Dispose();
+		Cross = null;
+	}
+
+	public enum CellState
+	{ 
+		None,
+		ColorMark,
+		CrossMark,
+		Wrong
+	}
+}

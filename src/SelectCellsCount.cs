@@ -1,0 +1,25 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+public class SelectCellsCount : MonoBehaviour
+{
+    [SerializeField] private Text text;
+
+    /// <summary>
+    /// Set once when the object is created, as a sixth of the screen width to the left.
+    /// </summary>
+    private readonly Vector3 PLUS_POS = new Vector3(-Screen.width / 6, 0);
+
+    public void SetPosition(Vector3 wPos)
+    {
+        // z is zeroed so the label stays on the UI plane.
+        wPos.z = 0;
+
+        transform.position = wPos + PLUS_POS;
+    }
+
+    public void SetText(int n)
+    {
+        text.text = n.ToString();
+    }
+}
