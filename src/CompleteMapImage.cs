@@ -61,7 +61,7 @@ public class CompleteMapImage : MonoBehaviour
         MonoSingleton<AdMobMgr>.Instance.ShowDelayInterstitialAd();
         // The review popup opens once, when at least 30% of maps are complete; for example, 15 of
         // 50 gives 0.3.
-        if (MonoSingleton<SettingMgr>.Instance.IsShowReviewPopUp &&
+        if (!MonoSingleton<SettingMgr>.Instance.IsShowReviewPopUp &&
             ((float)MonoSingleton<MapMgr>.Instance.CompleteCount / 
              (float)MonoSingleton<MapMgr>.Instance.list_MapInfo.Count) >= 0.3f)
         {

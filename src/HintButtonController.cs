@@ -59,7 +59,7 @@ public class HintButtonController : MonoBehaviour
                 {
                     MapCell.CellState curState = mapChecker.GetCellState(x, y);
                     //빈칸이라면
-                    if(curState == MapCell.CellState.Empty)
+                    if(curState == MapCell.CellState.None)
                     {
                         tmp.Add(new CellMotionInfo(x, y, curState, MapCell.CellState.ColorMark));
                     }

@@ -13,6 +13,8 @@ public class MapCell
 	public MapCell(Vector2Int index)
 	{
 		Index = index;
+		State = CellState.None;
+		Cross = null;
 	}
 
 	public void DisposeCross()
@@ -24,9 +26,12 @@ public class MapCell
 
 	public enum CellState
 	{ 
-		None,
-		ColorMark,
-		CrossMark,
+		None = 0, //아무것도 없는 상태
+		ColorMark, //색칠
+		CrossMark, //엑스마크표시
+		/// <summary>
+		/// Set only by the auto check for a fill outside the answer; a Wrong cell is locked.
+		/// </summary>
 		Wrong
 	}
 }

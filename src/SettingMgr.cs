@@ -161,13 +161,13 @@ public class SettingMgr : MonoSingleton<SettingMgr> {
         UseBgm = value;
         // Music and sound apply at once through SoundMgr instead of waiting for the popup to
         // close.
-        SoundMgr.instance.ChangeBgmVolume(UseBgm ? 1 : 0);
+        SoundMgr.Instance.ChangeBgmVolume(UseBgm ? 1 : 0);
         PlayerPrefs.SetInt("UseBgm", UseBgm ? 1 : 0);
     }
 
     private void SetSound(bool value) {
         UseSound = value;
-        SoundMgr.instance.ChangeEfxVolume(UseSound ? 1 : 0);
+        SoundMgr.Instance.ChangeEfxVolume(UseSound ? 1 : 0);
         PlayerPrefs.SetInt("UseSound", UseSound ? 1 : 0);
     }
 

@@ -1,0 +1,28 @@
+// Stand-in for the Google Mobile Ads plug-in: an interstitial that loads at once, is used up by Show, and counts its shows in ShowCount.
+namespace GoogleMobileAds.Api
+{
+	public class InterstitialAd
+	{
+		public static int ShowCount { get; private set; }
+
+		public string AdUnitId { get; }
+		public bool IsLoaded { get; private set; }
+
+		public InterstitialAd(string adUnitId)
+		{
+			AdUnitId = adUnitId;
+		}
+
+		public void LoadAd(AdRequest request)
+		{
+			IsLoaded = true;
+		}
+
+		public void Show()
+		{
+			if (!IsLoaded) return;
+			IsLoaded = false;
+			ShowCount++;
+		}
+	}
+}

@@ -1,0 +1,9 @@
+namespace Scenes
+{
+    internal static class CompleteScene
+    {
+        public static void Build()
+        {
+        }
+    }
+}

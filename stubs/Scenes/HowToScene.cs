@@ -1,0 +1,9 @@
+namespace Scenes
+{
+    internal static class HowToScene
+    {
+        public static void Build()
+        {
+        }
+    }
+}

@@ -1,0 +1,9 @@
+namespace Scenes
+{
+    internal static class IntroScene
+    {
+        public static void Build()
+        {
+        }
+    }
+}

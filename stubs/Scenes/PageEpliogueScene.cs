@@ -1,0 +1,9 @@
+namespace Scenes
+{
+    internal static class PageEpliogueScene
+    {
+        public static void Build()
+        {
+        }
+    }
+}

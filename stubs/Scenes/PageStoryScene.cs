@@ -1,0 +1,9 @@
+namespace Scenes
+{
+    internal static class PageStoryScene
+    {
+        public static void Build()
+        {
+        }
+    }
+}

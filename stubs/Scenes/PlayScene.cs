@@ -1,0 +1,9 @@
+namespace Scenes
+{
+    internal static class PlayScene
+    {
+        public static void Build()
+        {
+        }
+    }
+}
