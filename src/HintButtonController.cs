@@ -94,6 +94,9 @@ public class HintButtonController : MonoBehaviour
                 break;
             }
 
+            // Counted before the first cell changes, so the cells' saves keep the new count.
+            if (i == 0) RemainedHintCount--;
+
             int index = UnityEngine.Random.Range(0, tmp.Count);
             CellMotionInfo data = tmp[index];
             tmp.RemoveAt(index);
@@ -107,8 +110,7 @@ public class HintButtonController : MonoBehaviour
         }
 
         mapRenderer.TextureApply();
-        // Texture, count and sound are updated once per press, after all the cells have changed.
-        RemainedHintCount--;
+        // Texture, count text and sound are updated once per press, after all the cells have changed.
         SetUI();
         MonoSingleton<SoundMgr>.Instance.PlayEfx("hint");
     }

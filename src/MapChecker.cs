@@ -64,14 +64,10 @@ public class MapChecker : MonoBehaviour
         CreateMapCells(); //맵셀 배열 생성 함수 호출
         _halfCellPos = Vector2.one * mapRenderer.CellSize * 0.5f;
 
-        logicController.CreateLogicHintGroup(); //유추가능한 힌트 그룹 생성 함수 호출
-
-        #region 이벤트 체크
-        oButtonPressChecker.OnPointDownEvent += OnOButtonDown; //O버튼 터치시 발생 이벤트에 O버튼 눌림 함수 추가
-        xButtonPressChecker.OnPointDownEvent += OnXButtonDown; //X버튼 터치시 발생 이벤트에 X버튼 눌림 함수 추가
-        #endregion
-
-        if (MonoSingleton<Picross.MapMgr>.Instance.CurMapData.IsSaved)
+        // Lives, hints and saved cells come before the hint groups: their auto fill of empty lines
+        // saves crosses with the current counts, which also marks the map saved.
+        var isSaved = MonoSingleton<Picross.MapMgr>.Instance.CurMapData.IsSaved;
+        if (isSaved)
         {
             LoadSaveData();
         }
@@ -86,6 +82,17 @@ public class MapChecker : MonoBehaviour
                 lifeController.AddLife();
             }
         }
+
+        logicController.CreateLogicHintGroup(); //유추가능한 힌트 그룹 생성 함수 호출
+        if (isSaved)
+        {
+            logicController.AllHintGroupCheck(IsColorMarkedCell);
+        }
+
+        #region 이벤트 체크
+        oButtonPressChecker.OnPointDownEvent += OnOButtonDown; //O버튼 터치시 발생 이벤트에 O버튼 눌림 함수 추가
+        xButtonPressChecker.OnPointDownEvent += OnXButtonDown; //X버튼 터치시 발생 이벤트에 X버튼 눌림 함수 추가
+        #endregion
 
         // The life display is shown only while auto check is on, because lives are lost only then.
         ActiveLifeController(MonoSingleton<SettingMgr>.Instance.UseAutoCheck);
@@ -619,8 +626,6 @@ public class MapChecker : MonoBehaviour
             // without charging a life.
             ChangeCellState(x, y, MapCell.CellState.None, changeState);
         }
-
-        logicController.AllHintGroupCheck(IsColorMarkedCell);
 
         //텍스쳐 적용
         mapRenderer.TextureApply();
