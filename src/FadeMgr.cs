@@ -17,6 +17,8 @@ public class FadeMgr : MonoSingleton<FadeMgr>
     /// </summary>
     public IEnumerator FadeInOut(float fadeTime, bool fadeOut)
     {
+        // A fade-out still running would uncover the screen during this fade.
+        StopAllCoroutines();
         _fadeImage.gameObject.SetActive(true);
         yield return StartCoroutine(Fade(0f, 1f, fadeTime / 2));
         if (fadeOut)

@@ -107,6 +107,8 @@ public class PadController : Controller
                 break;
             case MapController.ControllState.Pad:
                 MoveCell();
+                // A held O or X marks the cell moved onto, as the repeat steps do.
+                CheckCell();
                 break;
             // The pad is ignored during a touch drag or a zoom, so it can't interrupt them.
             case MapController.ControllState.Touch:

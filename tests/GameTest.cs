@@ -75,6 +75,7 @@ public abstract class GameTest : IDisposable
         WaitScene("PageItem");
         Click("StageButton1");
         WaitScene("PageItem2");
+        Frames(1);
         Click("Map" + map);
         WaitScene("Play");
         Frames(2);
@@ -104,6 +105,17 @@ public abstract class GameTest : IDisposable
 
     /// <summary>The board's cell rows, top first, without the clues.</summary>
     protected static List<string> Cells => Game.Board().Take(UnityEngine.Object.FindObjectOfType<MapRenderer>().MaxCellCount).Select(r => r.Split(' ')[0]).ToList();
+
+    protected static bool Shown(string name) => Engine.Find(name) != null;
+
+    /// <summary>One finger across the screen by dx pixels (negative: to the left, the next page).</summary>
+    protected static void SwipeBy(float dx)
+    {
+        Engine.SetMouse(new Vector2(540, 1000), true);
+        Engine.Frame();
+        Engine.SetMouse(new Vector2(540 + dx, 1000), false);
+        Engine.Frame();
+    }
 
     protected static int Lives => Engine.Find("Lives", true).transform.childCount;
 
