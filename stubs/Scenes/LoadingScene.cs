@@ -18,8 +18,9 @@ namespace Scenes
         {
             GameObject video = Obj("Video");
             Loading loading = Add<Loading>("Loading");
-            Set(loading, "animationObject", Obj("LoadingAnimation", loading.transform, active: false));
-            Add<IconRotate>(Obj("LoadingIcon", Find(loading, "LoadingAnimation")));
+            GameObject animation = Obj("LoadingAnimation", loading.transform, active: false);
+            Set(loading, "animationObject", animation);
+            Add<IconRotate>(Obj("LoadingIcon", animation.transform));
             Set(loading, "videoTexture", video);
             Set(loading, "backGroundImage", Image("Background", loading.transform, active: false).gameObject);
             Set(loading, "videoPlayer", Add<VideoPlayer>(video));
@@ -40,8 +41,6 @@ namespace Scenes
             }
             Button("CloseButton", panel, popUp.ClosePopUp, true, 0, -450);
         }
-
-        private static Transform Find(Component parent, string name) => parent.transform.Find(name);
     }
 
     internal static class MgrLoadingScene

@@ -81,8 +81,6 @@ namespace UnityEngine
         public Gradient colorGradient { get; set; } = new Gradient();
 
         public void SetPosition(int index, Vector3 position) => _positions[index] = position;
-
-        public Vector3 GetPosition(int index) => _positions[index];
     }
 
     public class BoxCollider2D : Behaviour

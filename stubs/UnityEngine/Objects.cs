@@ -182,8 +182,6 @@ namespace UnityEngine
 
         public T GetComponent<T>() => gameObject.GetComponent<T>();
 
-        public Component GetComponent(Type type) => gameObject.GetComponent(type);
-
         public T GetComponentInChildren<T>(bool includeInactive = false) => gameObject.GetComponentInChildren<T>(includeInactive);
 
         public T[] GetComponentsInChildren<T>(bool includeInactive = false) => gameObject.GetComponentsInChildren<T>(includeInactive);
@@ -205,8 +203,6 @@ namespace UnityEngine
         }
 
         public int childCount => _children.Count;
-
-        public Transform GetChild(int index) => _children[index];
 
         public IEnumerator GetEnumerator() => _children.ToList().GetEnumerator();
 
@@ -256,12 +252,12 @@ namespace UnityEngine
             position += translation;
         }
 
+        public Transform Find(string name) => _children.FirstOrDefault(c => c.name == name);
+
         // Rotation is not modelled: turning about its own position leaves an object where it is.
         public void RotateAround(Vector3 point, Vector3 axis, float angle)
         {
         }
-
-        public Transform Find(string name) => _children.FirstOrDefault(c => c.name == name);
     }
 
     public class RectTransform : Transform
@@ -272,8 +268,6 @@ namespace UnityEngine
     public class Behaviour : Component
     {
         public bool enabled { get; set; } = true;
-
-        public bool isActiveAndEnabled => enabled && gameObject.activeInHierarchy;
     }
 
     public class MonoBehaviour : Behaviour
