@@ -5,14 +5,10 @@ namespace GoogleMobileAds.Api
 	{
 		public static bool IsShown { get; private set; }
 
-		public string AdUnitId { get; }
-		public AdPosition Position { get; }
 		public bool IsLoaded { get; private set; }
 
 		public BannerView(string adUnitId, AdPosition position)
 		{
-			AdUnitId = adUnitId;
-			Position = position;
 		}
 
 		public void LoadAd(AdRequest request)

@@ -5,12 +5,10 @@ namespace GoogleMobileAds.Api
 	{
 		public static int ShowCount { get; private set; }
 
-		public string AdUnitId { get; }
 		public bool IsLoaded { get; private set; }
 
 		public InterstitialAd(string adUnitId)
 		{
-			AdUnitId = adUnitId;
 		}
 
 		public void LoadAd(AdRequest request)

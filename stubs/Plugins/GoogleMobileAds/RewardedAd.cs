@@ -10,12 +10,10 @@ namespace GoogleMobileAds.Api
 		public event Action OnUserEarnedReward;
 		public event EventHandler<AdFailedToLoadEventArgs> OnAdFailedToLoad;
 
-		public string AdUnitId { get; }
 		public bool IsLoaded { get; private set; }
 
 		public RewardedAd(string adUnitId)
 		{
-			AdUnitId = adUnitId;
 		}
 
 		public void LoadAd(AdRequest request)
