@@ -64,6 +64,11 @@ public class MapChecker : MonoBehaviour
         CreateMapCells(); //맵셀 배열 생성 함수 호출
         _halfCellPos = Vector2.one * mapRenderer.CellSize * 0.5f;
 
+        #region 이벤트 체크
+        oButtonPressChecker.OnPointDownEvent += OnOButtonDown; //O버튼 터치시 발생 이벤트에 O버튼 눌림 함수 추가
+        xButtonPressChecker.OnPointDownEvent += OnXButtonDown; //X버튼 터치시 발생 이벤트에 X버튼 눌림 함수 추가
+        #endregion
+
         // Lives, hints and saved cells come before the hint groups: their auto fill of empty lines
         // saves crosses with the current counts, which also marks the map saved.
         var isSaved = MonoSingleton<Picross.MapMgr>.Instance.CurMapData.IsSaved;
@@ -88,11 +93,6 @@ public class MapChecker : MonoBehaviour
         {
             logicController.AllHintGroupCheck(IsColorMarkedCell);
         }
-
-        #region 이벤트 체크
-        oButtonPressChecker.OnPointDownEvent += OnOButtonDown; //O버튼 터치시 발생 이벤트에 O버튼 눌림 함수 추가
-        xButtonPressChecker.OnPointDownEvent += OnXButtonDown; //X버튼 터치시 발생 이벤트에 X버튼 눌림 함수 추가
-        #endregion
 
         // The life display is shown only while auto check is on, because lives are lost only then.
         ActiveLifeController(MonoSingleton<SettingMgr>.Instance.UseAutoCheck);
