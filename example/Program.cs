@@ -21,6 +21,7 @@ internal static class Program
         {
             Engine.Frame();
         }
+        Engine.Seconds(0.5f);
         Show();
         string line;
         while (!Engine.QuitRequested && (line = Console.ReadLine()) != null)
