@@ -4,6 +4,8 @@ using System;
 using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
+using GoogleMobileAds.Api;
+using GooglePlayGames;
 using Picross;
 using Scenes;
 using UnityEngine;
@@ -11,6 +13,7 @@ using UnityEngine;
 internal static class Program
 {
     private static string _shown = "";
+    private static int _urls, _achievements, _interstitials, _rewarded;
 
     private static int Main(string[] args)
     {
@@ -148,11 +151,51 @@ internal static class Program
         {
             lines.AddRange(board.Select(row => "  | " + row));
         }
+        lines.AddRange(Device());
         string shown = string.Join(Environment.NewLine, lines);
-        if (shown != _shown)
+        List<string> happened = Happened();
+        if (shown != _shown || happened.Count > 0)
         {
             Console.WriteLine(shown);
+            happened.ForEach(Console.WriteLine);
             _shown = shown;
         }
+    }
+
+    /// <summary>What the game keeps on the device: the music, muted sound, the banner and, in Play, the lives left.</summary>
+    private static IEnumerable<string> Device()
+    {
+        SoundMgr sound = MonoSingleton<SoundMgr>.Instance;
+        if (sound != null && sound.IsPlayBgm())
+        {
+            yield return "  music " + sound.GetPlayingBgmName() + (sound.BgmVolume == 0 ? " (muted)" : "");
+        }
+        if (sound != null && sound.EfxVolume == 0)
+        {
+            yield return "  effects muted";
+        }
+        yield return BannerView.IsShown ? "  banner on" : "  banner off";
+        LifeController life = UnityEngine.Object.FindObjectOfType<LifeController>();
+        if (life != null)
+        {
+            yield return "  lives " + life.GetLifeCount();
+        }
+    }
+
+    /// <summary>What the game handed to the device since the last look: pages opened, the achievements screen, ads shown.</summary>
+    private static List<string> Happened()
+    {
+        List<string> lines = Engine.OpenedUrls.Skip(_urls).Select(url => "  opened " + url).ToList();
+        _urls = Engine.OpenedUrls.Count;
+        Count(lines, ref _achievements, PlayGamesPlatform.AchievementsUIShowCount, "  achievements shown");
+        Count(lines, ref _interstitials, InterstitialAd.ShowCount, "  interstitial ad shown");
+        Count(lines, ref _rewarded, RewardedAd.ShowCount, "  rewarded ad shown");
+        return lines;
+    }
+
+    private static void Count(List<string> lines, ref int seen, int now, string line)
+    {
+        lines.AddRange(Enumerable.Repeat(line, now - seen));
+        seen = now;
     }
 }
