@@ -83,8 +83,8 @@ public class HintButtonController : MonoBehaviour
         //힌트 사용할 개수 만큼 반복
         for (int i = 0; i < checkCellCount; i++)
         {
-            //남은 칸이 하나라면
-            if(tmp.Count == 1)
+            //남은 칸이 없다면
+            if(tmp.Count == 0)
             {
                 //첫번째 칸 작업부터 인덱스 없음으로 끝난거면 리턴
                 if(i==0)

@@ -44,8 +44,8 @@ public class Loading : MonoBehaviour
 
         while (!op.isDone)
         {
-            // 비디오 재생하지 않을때만 시간 계산
-            if (!videoPlayer.isPlaying)
+            // 로딩 애니메이션이 시작된 뒤에만 시간 계산
+            if (isPlayAnim)
             {
                 elapsedTime += Time.deltaTime;
             }
@@ -57,8 +57,8 @@ public class Loading : MonoBehaviour
                 // not wait for it.
                 if (!SettingMgr.GetFirstPlay() || logicCallBackCheck)
                 {
-                    // Elapsed time only counts while the video is not playing, so the loading
-                    // animation shows for at least 2 seconds after the video ends.
+                    // Elapsed time only counts once the loading animation has started, so it shows
+                    // for at least 2 seconds after the video ends.
                     if(elapsedTime >= ANIM_TIME)
                         op.allowSceneActivation = true;
                 }

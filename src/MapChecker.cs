@@ -93,6 +93,8 @@ public class MapChecker : MonoBehaviour
         {
             logicController.AllHintGroupCheck(IsColorMarkedCell);
         }
+        // The loaded cells and the crosses auto-filled at the start are no stroke, so undo keeps them.
+        MotionsClear();
 
         // The life display is shown only while auto check is on, because lives are lost only then.
         ActiveLifeController(MonoSingleton<SettingMgr>.Instance.UseAutoCheck);

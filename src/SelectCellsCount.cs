@@ -6,9 +6,14 @@ public class SelectCellsCount : MonoBehaviour
     [SerializeField] private Text text;
 
     /// <summary>
-    /// Set once when the object is created, as a sixth of the screen width to the left.
+    /// Set once in Awake, as a sixth of the screen width to the left.
     /// </summary>
-    private readonly Vector3 PLUS_POS = new Vector3(-Screen.width / 6, 0);
+    private Vector3 PLUS_POS;
+
+    private void Awake()
+    {
+        PLUS_POS = new Vector3(-Screen.width / 6, 0);
+    }
 
     public void SetPosition(Vector3 wPos)
     {

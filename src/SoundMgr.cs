@@ -121,8 +121,6 @@ public class SoundMgr : MonoSingleton<SoundMgr> {
                 efxSources[i].Stop();
             }
         }
-        // This also stops the music, not only effects.
-        bgmSource.Stop();
     }
 
     public void ChangeBgmVolume(float volume) {

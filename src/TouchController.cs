@@ -235,9 +235,7 @@ public class TouchController : Controller
             }
         }
 
-        // The upper bound is MaxCellCount, not MaxCellCount - 1, so an index one past the last
-        // cell can get through here.
-        nowTouchIndex.Clamp(Vector2Int.zero, new Vector2Int(mapRenderer.MaxCellCount, mapRenderer.MaxCellCount));
+        nowTouchIndex.Clamp(Vector2Int.zero, new Vector2Int(mapRenderer.MaxCellCount - 1, mapRenderer.MaxCellCount - 1));
 
         if (Mathf.Abs(nowTouchIndex.x - _firstTouchIndex.x) > Mathf.Abs(nowTouchIndex.y - _firstTouchIndex.y))
         {

@@ -85,7 +85,7 @@ public class ZoomController : Controller
 
 
 
-        Vector3 moveDir = -Camera.main.ScreenToWorldPoint((Vector3)_touches[0].position - _target.position).normalized;
+        Vector3 moveDir = -((Vector2)Camera.main.ScreenToWorldPoint(_touches[0].position) - (Vector2)_target.position).normalized;
         _target.Translate(moveDir * curMagia * moveSpeed);
         ClampPos();
 

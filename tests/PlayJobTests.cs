@@ -181,7 +181,7 @@ public class PlayJobTests : GameTest
         WaitScene("PageItem2");
     }
 
-    // J12: with auto check off the undo and redo buttons show, and a stroke undone and redone comes back.
+    // J12: with auto check off the undo and redo buttons show, a stroke undone and redone comes back, and undo after a resume keeps the loaded cells.
     [Fact]
     public void UndoAndRedoAStroke()
     {
@@ -194,6 +194,10 @@ public class PlayJobTests : GameTest
         Assert.Equal(".....", Cells[1]);
         Click("RedoButton");
         Assert.Equal("#####", Cells[1]);
+        Reopen(1);
+        DragCells(1, 0, 1, 0);
+        Click("UndoButton");
+        Assert.Equal(("#####", "....."), (Cells[1], Cells[0]));
     }
 
     // J13: a hint fixes two cells of a 5x5 board, the count is kept in the save, and three hints use the button up.

@@ -131,7 +131,7 @@ public class PlayRuleTests : GameTest
         Assert.Equal(("....#", "....."), (Cells[4], Cells[2]));
     }
 
-    // A hint fills 2 cells on a 5x5 board, 4 on a 15x15 and 5 on a 20x20, and counts down.
+    // A hint fills 2 cells on a 5x5 board, 4 on a 15x15 and 5 on a 20x20, and counts down; it also fills a last single cell.
     [Fact]
     public void HintFixesCellsByBoardSize()
     {
@@ -150,6 +150,10 @@ public class PlayRuleTests : GameTest
             Click("HintButton");
             Assert.Equal((count, "2"), (Cells.Sum(r => r.Count(c => c == '#')), HintCount));
         }
+        ToList();
+        OpenListed(5, new[] { "#" });
+        Click("HintButton");
+        WaitScene("Complete");
     }
 
     // Without auto check a hint turns wrong fills into grey crosses, two at a time on a 5x5 board.
@@ -244,7 +248,7 @@ public class PlayRuleTests : GameTest
         Assert.Equal(new[] { "###..", ".....", "#....", "#..##", "####." }, Cells);
     }
 
-    // Zoomed in, holding a drag beyond the board's edge slides the board.
+    // Zoomed in, holding a drag beyond the board's edge slides the board; past the right edge the run ends at the last cell.
     [Fact]
     public void TouchBeyondTheEdgeSlidesTheZoomedBoard()
     {
@@ -260,6 +264,9 @@ public class PlayRuleTests : GameTest
         Engine.SetMouse(new Vector2(540, 450), false);
         Frames(2);
         Assert.True(mover.localPosition.y > y + 20);
+        Pinch(900, 650);
+        Drag(Cell(4, 2), new Vector2(1070, Cell(4, 2).y));
+        Assert.Equal("..#.#", Cells[2]);
     }
 
     // Pinches scale the board within 1 and 2; one finger pans it within 240 x (scale - 1) each way.
