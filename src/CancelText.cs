@@ -10,11 +10,11 @@ public class CancelText : MonoBehaviour
         // other value keeps Korean.
         string helpText = "작업을 취소하고 싶다면?\n드래그 상태에서 밖으로 이동합니다.";
 
-        if (SettingMgr.LANGUAGE == 1)
+        if (SettingMgr.LANGUAGE == Language.English)
         {
             helpText = "What if you want to cancel the job?\nMove out of drag state.";
         }
-        else if (SettingMgr.LANGUAGE == 2)
+        else if (SettingMgr.LANGUAGE == Language.日本語)
         {
             helpText = "あなたが操作をキャンセルしたい場合は？\nドラッグ状態で外に移動します。";
         }

@@ -30,8 +30,8 @@ public class ContentSetter : MonoBehaviour
         XmlNodeList nodeList = doc.DocumentElement.ChildNodes;
 
         string path = "./kor";
-        if (SettingMgr.LANGUAGE == 1) path = "./eng";
-        else if(SettingMgr.LANGUAGE == 2) path = "./jap";
+        if (SettingMgr.LANGUAGE == Language.English) path = "./eng";
+        else if(SettingMgr.LANGUAGE == Language.日本語) path = "./jap";
         
         XmlNode curNode = nodeList[MonoSingleton<BigMapMgr>.Instance.CurPage].SelectSingleNode(path);
         // Page text is split on '/' and goes to the Text children in hierarchy order. Each page

@@ -38,8 +38,8 @@ public class HowToAnimationController : MonoBehaviour
         XmlNodeList nodeList = doc.DocumentElement.ChildNodes;
 
         string path = "./kor";
-        if (SettingMgr.LANGUAGE == 1) path = "./eng";
-        else if(SettingMgr.LANGUAGE == 2) path = "./jap";
+        if (SettingMgr.LANGUAGE == Language.English) path = "./eng";
+        else if(SettingMgr.LANGUAGE == Language.日本語) path = "./jap";
         
         // The page count comes from the XML. Pages past the last animation entry would throw, so
         // the XML must not have more nodes than animations.

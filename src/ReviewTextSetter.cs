@@ -19,13 +19,13 @@ public class ReviewTextSetter : MonoBehaviour
             buttonText1.text = "그저그래요";
             buttonText2.text = "괜찮군요";
         }
-        else if (SettingMgr.LANGUAGE == 1)
+        else if (SettingMgr.LANGUAGE == Language.English)
         {
             mainText.text = "Enjoying this picross?";
             buttonText1.text = "Not really";
             buttonText2.text = "Yes";
         }
-        else if (SettingMgr.LANGUAGE == 2)
+        else if (SettingMgr.LANGUAGE == Language.日本語)
         {
             mainText.text = "このゲームはいかが？\n楽しいでしょうか？";
             buttonText1.text = "まあまあ";
@@ -55,14 +55,14 @@ public class ReviewTextSetter : MonoBehaviour
             buttonText1.text = "다음에 할게요";
             buttonText2.text = "평가해준다";
         }
-        else if (SettingMgr.LANGUAGE == 1)
+        else if (SettingMgr.LANGUAGE == Language.English)
         {
             // Language 1 mentions the App Store even though the link opens a market page.
             mainText.text = "How about a rating\non the App Store, then?"; 
             buttonText1.text = "No, thanks";
             buttonText2.text = "Ok, sure";
         }
-        else if (SettingMgr.LANGUAGE == 2)
+        else if (SettingMgr.LANGUAGE == Language.日本語)
         {
             mainText.text = "ありがとうございます^^\n評価をお願いし求めることができる?";
             buttonText1.text = "後でよ";
@@ -80,13 +80,13 @@ public class ReviewTextSetter : MonoBehaviour
             buttonText1.text = "다음에 할게요";
             buttonText2.text = "고칠점 말해준다";
         }
-        else if (SettingMgr.LANGUAGE == 1)
+        else if (SettingMgr.LANGUAGE == Language.English)
         {
             mainText.text = "Would you mind giving\nus some feedback?"; 
             buttonText1.text = "No, thanks";
             buttonText2.text = "Ok, sure";
         }
-        else if (SettingMgr.LANGUAGE == 2)
+        else if (SettingMgr.LANGUAGE == Language.日本語)
         {
             mainText.text = "修正点があれば教えてください\n反映することができます。";
             buttonText1.text = "後でよ";

@@ -118,9 +118,9 @@ public class SettingMgr : MonoSingleton<SettingMgr> {
             // Korean is 0, Japanese 2 and every other system language falls back to 1.
             LANGUAGE = 0;
         } else if (language == SystemLanguage.Japanese) {
-            LANGUAGE = 2;
+            LANGUAGE = Language.日本語;
         } else {
-            LANGUAGE = 1;
+            LANGUAGE = Language.English;
         }
     }
 

@@ -44,8 +44,8 @@ public class StageCompleteChecker : MonoBehaviour
 	{
 		string text = "[ITEM] 퍼즐을 풀어 카페를 채워주세요";
 		// Language 0 is Korean, 1 English and 2 Japanese; any other value keeps the Korean text.
-		if (SettingMgr.LANGUAGE == 1) text = "solve the [ITEM] puzzle and fill in the cafe";
-		else if (SettingMgr.LANGUAGE == 2) text = "[ITEM] パズルを解いてカフェを埋める";
+		if (SettingMgr.LANGUAGE == Language.English) text = "solve the [ITEM] puzzle and fill in the cafe";
+		else if (SettingMgr.LANGUAGE == Language.日本語) text = "[ITEM] パズルを解いてカフェを埋める";
 		
 		cafeFillInfoText.text = text;
 	}
