@@ -52,7 +52,7 @@ public class HowToLogicHintGroupController : MonoBehaviour {
             //graduation
             if(x != 0 && x != maxCellCount - 1) {
                 if((x + 1) % 5 == 0) {
-                    colGraduationController.AddGraduation(new Vector3(cellSize * (x + 1), -12.5f), (x + 1).ToString());
+                    colGraduationController.AddGraduation(new Vector3(cellSize * (x + 1), -GraduationController.START_POS), (x + 1).ToString());
                 }
             }
         }
@@ -71,7 +71,7 @@ public class HowToLogicHintGroupController : MonoBehaviour {
             //graduation
             if(y != 0 && y != maxCellCount - 1) {
                 if((y + 1) % 5 == 0) {
-                    rowGraduationController.AddGraduation(new Vector3(12.5f, cellSize * -(y + 1)),
+                    rowGraduationController.AddGraduation(new Vector3(GraduationController.START_POS, cellSize * -(y + 1)),
                         (y + 1).ToString());
                 }
             }

@@ -84,7 +84,7 @@ public class LogicHintGroupController : MonoBehaviour
 			// Graduation every fifth line, skipping the first and last lines.
 			if (x != 0 && x != count - 1 && (x + 1) % 5 == 0)
 			{
-				colGraduationController.AddGraduation(new Vector3(size * (x + 1), -12.5f), (x + 1).ToString());
+				colGraduationController.AddGraduation(new Vector3(size * (x + 1), -GraduationController.START_POS), (x + 1).ToString());
 			}
 		}
 
@@ -114,7 +114,7 @@ public class LogicHintGroupController : MonoBehaviour
 
 			if (y != 0 && y != count - 1 && (y + 1) % 5 == 0)
 			{
-				rowGraduationController.AddGraduation(new Vector3(12.5f, size * -(y + 1)), (y + 1).ToString());
+				rowGraduationController.AddGraduation(new Vector3(GraduationController.START_POS, size * -(y + 1)), (y + 1).ToString());
 			}
 		}
 	} //() : 로직힌트 프리팹 생성 및 관련 기능 할당

@@ -12,11 +12,11 @@ public class ProgressSetter : MonoBehaviour {
 
     private void SetProgress() {
         // Assumes 20 stages of 18 puzzles each; both arrays need at least 20 entries.
-        for(int index = 0; index < 20; index++) {
+        for(int index = 0; index < NormalMapMgr.MAX_STAGE; index++) {
             int count = NormalMapMgr.Instance.GetStageCompleteCount(index);
             // 9 of 18 done gives a fill of 0.5.
-            waterImages[index].fillAmount = count / 18f;
-            progressTextes[index].text = count + "/" + 18;
+            waterImages[index].fillAmount = count / (float)NormalMapStage.MAX_COUNT;
+            progressTextes[index].text = count + "/" + NormalMapStage.MAX_COUNT;
         }
     }
 }

@@ -84,13 +84,11 @@ public class SettingChangeController : MonoBehaviour
         {
             if (_changes[i])
             {
-                // The indexes follow the Setting enum's values, so reordering the enum changes
-                // which handler runs.
-                if (i == 0) ChangeAutoCheck();
-                else if (i == 1) ChangeAutoFill();
-                else if (i == 2) ChangeMapColor();
-                else if (i == 3) ChangeZoom();
-                else if (i == 4) ChangeOneHandMode();
+                if (i == (int)Setting.AutoCheck) ChangeAutoCheck();
+                else if (i == (int)Setting.AutoFill) ChangeAutoFill();
+                else if (i == (int)Setting.MapColor) ChangeMapColor();
+                else if (i == (int)Setting.Zoom) ChangeZoom();
+                else if (i == (int)Setting.OneHandeMode) ChangeOneHandMode();
 
                 // A flag is cleared once its change is applied, so each recorded change runs only
                 // once.
