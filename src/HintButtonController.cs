@@ -49,7 +49,7 @@ public class HintButtonController : MonoBehaviour
         }
 
         //체크해야 하는 셀중 빈 공간, 잘못 기재되어 있는 것 찾기
-        List<CellMotionInfo> tmp = new List<CellMotionInfo>();
+        List<CellMotionInfo> unsolvedCells = new List<CellMotionInfo>();
         for (int y = 0; y < mapRenderer.MaxCellCount; y++)
         {
             for (int x = 0; x < mapRenderer.MaxCellCount; x++)
@@ -61,12 +61,12 @@ public class HintButtonController : MonoBehaviour
                     //빈칸이라면
                     if(curState == MapCell.CellState.None)
                     {
-                        tmp.Add(new CellMotionInfo(x, y, curState, MapCell.CellState.ColorMark));
+                        unsolvedCells.Add(new CellMotionInfo(x, y, curState, MapCell.CellState.ColorMark));
                     }
                     //엑스로 체크한 셀이라면
                     else if(curState == MapCell.CellState.CrossMark)
                     {
-                        tmp.Add(new CellMotionInfo(x, y, curState, MapCell.CellState.ColorMark));
+                        unsolvedCells.Add(new CellMotionInfo(x, y, curState, MapCell.CellState.ColorMark));
                     }
                 }
                 else if(!MonoSingleton<SettingMgr>.Instance.UseAutoCheck)
@@ -74,7 +74,7 @@ public class HintButtonController : MonoBehaviour
                     MapCell.CellState curState = mapChecker.GetCellState(x, y);
                     if(mapChecker.GetCellState(x, y) == MapCell.CellState.ColorMark)
                     {
-                        tmp.Add(new CellMotionInfo(x, y, curState, MapCell.CellState.CrossMark));
+                        unsolvedCells.Add(new CellMotionInfo(x, y, curState, MapCell.CellState.CrossMark));
                     }
                 }
             }
@@ -84,7 +84,7 @@ public class HintButtonController : MonoBehaviour
         for (int i = 0; i < checkCellCount; i++)
         {
             //남은 칸이 없다면
-            if(tmp.Count == 0)
+            if(unsolvedCells.Count == 0)
             {
                 //첫번째 칸 작업부터 인덱스 없음으로 끝난거면 리턴
                 if(i==0)
@@ -97,9 +97,9 @@ public class HintButtonController : MonoBehaviour
             // Counted before the first cell changes, so the cells' saves keep the new count.
             if (i == 0) RemainedHintCount--;
 
-            int index = UnityEngine.Random.Range(0, tmp.Count);
-            CellMotionInfo data = tmp[index];
-            tmp.RemoveAt(index);
+            int index = UnityEngine.Random.Range(0, unsolvedCells.Count);
+            CellMotionInfo data = unsolvedCells[index];
+            unsolvedCells.RemoveAt(index);
 
             //상태 수정
             mapChecker.HintChangeCellState(data.IndexX, data.IndexY, data.NextState);

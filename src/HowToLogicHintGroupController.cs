@@ -46,8 +46,8 @@ public class HowToLogicHintGroupController : MonoBehaviour {
             _colLogicHintGroups[x] = obj.GetComponentInChildren<LogicHintGroup>();
             _colLogicHintGroups[x].parent = obj.transform;
             // Column hints come from the solution (IsColorPixel), not from the player's marks.
-            var color = _colLogicHintGroups[x].AddLogicHint(CreateColLogicInfo(x, mapRenderer.IsColorPixel));
-            remainLogicGroupCount += color;
+            var check = _colLogicHintGroups[x].AddLogicHint(CreateColLogicInfo(x, mapRenderer.IsColorPixel));
+            remainLogicGroupCount += check;
 
             //graduation
             if(x != 0 && x != maxCellCount - 1) {
@@ -65,8 +65,8 @@ public class HowToLogicHintGroupController : MonoBehaviour {
             obj.transform.transform.localScale = cellScale;
             _rowLogicHintGroups[y] = obj.GetComponentInChildren<LogicHintGroup>();
             _rowLogicHintGroups[y].parent = obj.transform;
-            var color = _rowLogicHintGroups[y].AddLogicHint(CreateRowLogicInfo(y, mapRenderer.IsColorPixel));
-            remainLogicGroupCount += color;
+            var check = _rowLogicHintGroups[y].AddLogicHint(CreateRowLogicInfo(y, mapRenderer.IsColorPixel));
+            remainLogicGroupCount += check;
 
             //graduation
             if(y != 0 && y != maxCellCount - 1) {
@@ -150,15 +150,15 @@ public class HowToLogicHintGroupController : MonoBehaviour {
     /// check works the same way.
     /// </summary>
     public void RowHintGroupCheck(int y, CellChecker cellChecker) {
-        var r = _rowLogicHintGroups[y].NotAutoCheckLogicHints(CreateRowLogicInfo(y, cellChecker));
-        remainLogicGroupCount += r;
+        var remainChange = _rowLogicHintGroups[y].NotAutoCheckLogicHints(CreateRowLogicInfo(y, cellChecker));
+        remainLogicGroupCount += remainChange;
         if(!IsComplete && remainLogicGroupCount == 0) {
             Complete();
         }
     }
     public void ColHintGroupCheck(int x, CellChecker cellChecker) {
-        var r = _colLogicHintGroups[x].NotAutoCheckLogicHints(CreateColLogicInfo(x, cellChecker));
-        remainLogicGroupCount += r;
+        var remainChange = _colLogicHintGroups[x].NotAutoCheckLogicHints(CreateColLogicInfo(x, cellChecker));
+        remainLogicGroupCount += remainChange;
         if(!IsComplete && remainLogicGroupCount == 0) {
             Complete();
         }

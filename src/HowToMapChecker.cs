@@ -69,12 +69,12 @@ public class HowToMapChecker : MonoBehaviour {
     /// starts clearing.
     /// </summary>
     public void CheckTouchCells(MapChecker.CheckDir checkDir, Vector2Int startIndex, int length) {
-        MapCell.CellState firtstCell = _mapCells[startIndex.y, startIndex.x].State;
+        MapCell.CellState firstCellState = _mapCells[startIndex.y, startIndex.x].State;
         if(checkDir == MapChecker.CheckDir.Left) {
             for(int x = startIndex.x; x >= 0 && length > 0; x--, length--) {
                 // A false result (a wrong cell) stops the stroke early, but that column is still
                 // re-checked first.
-                if(!ChangeCellState(x, startIndex.y, firtstCell, CalcChangeState(x, startIndex.y, firtstCell))) {
+                if(!ChangeCellState(x, startIndex.y, firstCellState, CalcChangeState(x, startIndex.y, firstCellState))) {
                     logicController.ColHintGroupCheck(x, IsColorMarkedCell);
                     break;
                 }
@@ -87,7 +87,7 @@ public class HowToMapChecker : MonoBehaviour {
 
         else if(checkDir == MapChecker.CheckDir.Right) {
             for(int x = startIndex.x; x < mapRenderer.MaxCellCount && length > 0; x++, length--) {
-                if(!ChangeCellState(x, startIndex.y, firtstCell, CalcChangeState(x, startIndex.y, firtstCell))) {
+                if(!ChangeCellState(x, startIndex.y, firstCellState, CalcChangeState(x, startIndex.y, firstCellState))) {
                     logicController.ColHintGroupCheck(x, IsColorMarkedCell);
                     break;
                 }
@@ -99,7 +99,7 @@ public class HowToMapChecker : MonoBehaviour {
 
         else if(checkDir == MapChecker.CheckDir.Down) {
             for(int y = startIndex.y; y >= 0 && length > 0; y--, length--) {
-                if(!ChangeCellState(startIndex.x, y, firtstCell, CalcChangeState(startIndex.x, y, firtstCell))) {
+                if(!ChangeCellState(startIndex.x, y, firstCellState, CalcChangeState(startIndex.x, y, firstCellState))) {
                     logicController.RowHintGroupCheck(y, IsColorMarkedCell);
                     break;
                 }
@@ -111,7 +111,7 @@ public class HowToMapChecker : MonoBehaviour {
 
         else {
             for(int y = startIndex.y; y < mapRenderer.MaxCellCount && length > 0; y++, length--) {
-                if(!ChangeCellState(startIndex.x, y, firtstCell, CalcChangeState(startIndex.x, y, firtstCell))) {
+                if(!ChangeCellState(startIndex.x, y, firstCellState, CalcChangeState(startIndex.x, y, firstCellState))) {
                     logicController.RowHintGroupCheck(y, IsColorMarkedCell);
                     break;
                 }
@@ -125,14 +125,14 @@ public class HowToMapChecker : MonoBehaviour {
 
         // checkLines holds, per tutorial page, the column (x) and row (y) that must be solved; -1
         // means that axis is not required.
-        var properY = animationController.checkLines[animationController.Page];
-        if(properY.x != -1) {
-            if(!logicController.GetColGroupCompleted(properY.x)) {
+        var checkLine = animationController.checkLines[animationController.Page];
+        if(checkLine.x != -1) {
+            if(!logicController.GetColGroupCompleted(checkLine.x)) {
                 check = false;
             }
         }
-        if(properY.y != -1) {
-            if(!logicController.GetRowGroupCompleted(properY.y)) {
+        if(checkLine.y != -1) {
+            if(!logicController.GetRowGroupCompleted(checkLine.y)) {
                 check = false;
             }
         }

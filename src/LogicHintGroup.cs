@@ -59,11 +59,11 @@ public class LogicHintGroup : MonoBehaviour
 		// up.
 		while (j < logicHints.Count && i < logicHintInfos.Count)
 		{
-			var logicInfo1 = logicHints[j]._logicHintInfo;
-			var logicInfo2 = logicHintInfos[i];
-			if (logicInfo1.StartIndex == logicInfo2.StartIndex)
+			var hintInfo = logicHints[j]._logicHintInfo;
+			var markInfo = logicHintInfos[i];
+			if (hintInfo.StartIndex == markInfo.StartIndex)
 			{
-				if (logicInfo1.Length == logicInfo2.Length)
+				if (hintInfo.Length == markInfo.Length)
 				{
 					logicHints[j].ChangeColor(true);
 				}
@@ -76,7 +76,7 @@ public class LogicHintGroup : MonoBehaviour
 			}
 			else
 			{
-				if (logicInfo1.StartIndex > logicInfo2.StartIndex)
+				if (hintInfo.StartIndex > markInfo.StartIndex)
 				{
 					if (isRow)
 						i++;

@@ -44,8 +44,8 @@ public class LogicHintGroupController : MonoBehaviour
 		_startPos = transform.position + new Vector3(-2, 2);
 		if (zoomController != null)
 		{
-			zoomController.OnChangedScale += RowHIntGroupChangeScale;
-			zoomController.OnChangedScale += ColHIntGroupChangeScale;
+			zoomController.OnChangedScale += RowHintGroupChangeScale;
+			zoomController.OnChangedScale += ColHintGroupChangeScale;
 			zoomController.OnMove += RowHintGroupChangePos;
 			zoomController.OnMove += ColHintGroupChangePos;
 		}
@@ -219,19 +219,19 @@ public class LogicHintGroupController : MonoBehaviour
 
 	public void RowHintGroupCheck(int y, CellChecker cellChecker, bool useAutoFill = true)
 	{
-		int isChecked;
+		int remainChange;
 		if (MonoSingleton<SettingMgr>.Instance.UseAutoCheck)
 		{
-			isChecked = _rowLogicHintGroups[y].AutoCheckLogicHints(CreateRowLogicInfo(y, cellChecker));
+			remainChange = _rowLogicHintGroups[y].AutoCheckLogicHints(CreateRowLogicInfo(y, cellChecker));
 		}
 		else
 		{
-			isChecked = _rowLogicHintGroups[y].NotAutoCheckLogicHints(CreateRowLogicInfo(y, cellChecker));
+			remainChange = _rowLogicHintGroups[y].NotAutoCheckLogicHints(CreateRowLogicInfo(y, cellChecker));
 		}
 		// The remaining count relies on each group reporting only changes, never the same state
 		// twice.
-		remainLogicGroupCount += isChecked;
-		if (isChecked == -1)
+		remainLogicGroupCount += remainChange;
+		if (remainChange == -1)
 		{
 			if (useAutoFill == true)
 			{
@@ -254,17 +254,17 @@ public class LogicHintGroupController : MonoBehaviour
 	} //(int, CellChecker, bool) : 한 줄의 열, 행 로직힌트 체크
 	public void ColHintGroupCheck(int x, CellChecker cellChecker, bool useAutoFill = true)
 	{
-		int isChecked;
+		int remainChange;
 		if (MonoSingleton<SettingMgr>.Instance.UseAutoCheck)
 		{
-			isChecked = _colLogicHintGroups[x].AutoCheckLogicHints(CreateColLogicInfo(x, cellChecker));
+			remainChange = _colLogicHintGroups[x].AutoCheckLogicHints(CreateColLogicInfo(x, cellChecker));
 		}
 		else
 		{
-			isChecked = _colLogicHintGroups[x].NotAutoCheckLogicHints(CreateColLogicInfo(x, cellChecker));
+			remainChange = _colLogicHintGroups[x].NotAutoCheckLogicHints(CreateColLogicInfo(x, cellChecker));
 		}
-		remainLogicGroupCount += isChecked;
-		if (isChecked == -1)
+		remainLogicGroupCount += remainChange;
+		if (remainChange == -1)
 		{
 			if (useAutoFill == true)
 			{
@@ -299,7 +299,7 @@ public class LogicHintGroupController : MonoBehaviour
 	} //(CellChecker) : 모든 열, 행 로직힌트 체크
 
 	#region 맵 확대, 축소 기능(Event)
-	private void RowHIntGroupChangeScale(float scale)
+	private void RowHintGroupChangeScale(float scale)
 	{
 		// Counter-scales the holder on the axis across the lines, then restores the hints' own
 		// aspect so numbers stay readable while zooming.
@@ -312,7 +312,7 @@ public class LogicHintGroupController : MonoBehaviour
 		}
 		rowGraduationController.SetChildsScale(scaleChange);
 	}
-	private void ColHIntGroupChangeScale(float scale)
+	private void ColHintGroupChangeScale(float scale)
 	{
 		//그래프 보이기 안보이기 합성 성능을 위해 스케일이 1 이하가 되면 끄고 1 초과가 되면 키기
 		SetActiveGraduationController(scale > 1f);

@@ -340,7 +340,7 @@ public class MapChecker : MonoBehaviour
     //맵셀 상태를 변경하는 함수
     public bool ChangeCellState(int x, int y, MapCell.CellState firstCellState, MapCell.CellState changeState)
     {
-        var isWron = false;
+        var isWrong = false;
         var originCellState = _mapCells[y, x].State;
         // Returning true here means the cell is not an error, even though nothing changed, so
         // drags continue through such cells.
@@ -389,7 +389,7 @@ public class MapChecker : MonoBehaviour
                 if (MonoSingleton<SettingMgr>.Instance.UseAutoCheck && !mapRenderer.IsColorPixel(x, y))
                 {
                     CreateCross(x, y, Color.red);
-                    isWron = true;
+                    isWrong = true;
                     MonoSingleton<SoundMgr>.Instance.PlayEfx("wrong");
 
                     //기회 다 까먹음
@@ -445,7 +445,7 @@ public class MapChecker : MonoBehaviour
         SaveMap(x, y);
 
         // false only for a wrong fill under auto check; every early return above yields true.
-        return !isWron;
+        return !isWrong;
     }
 
     /// <summary>

@@ -169,24 +169,24 @@ public class SoundMgr : MonoSingleton<SoundMgr> {
         return bgmSource.clip.name;
     }
 
-    IEnumerator FadeOutBgmVolum(float fadeTIme) {
+    IEnumerator FadeOutBgmVolum(float fadeTime) {
         float elapsedTime = 0f;
-        while (elapsedTime < fadeTIme) {
+        while (elapsedTime < fadeTime) {
             elapsedTime += Time.deltaTime;
             // Fades from full volume regardless of the current volume or the music setting, and
             // ends at exactly 0.
-            bgmSource.volume = Mathf.Lerp(1f, 0f, elapsedTime / fadeTIme);
+            bgmSource.volume = Mathf.Lerp(1f, 0f, elapsedTime / fadeTime);
             yield return null;
         }
         bgmSource.volume = 0;
     }
 
-    IEnumerator FadeInBgmVolum(float fadeTIme) {
+    IEnumerator FadeInBgmVolum(float fadeTime) {
         float elapsedTime = 0f;
-        while (elapsedTime < fadeTIme) {
+        while (elapsedTime < fadeTime) {
             elapsedTime += Time.deltaTime;
             // Ends at full volume even when music is turned off in settings.
-            bgmSource.volume = elapsedTime / fadeTIme;
+            bgmSource.volume = elapsedTime / fadeTime;
             yield return null;
         }
         bgmSource.volume = 1;

@@ -72,11 +72,11 @@ public class ZoomController : Controller
 
         // This is the change in distance between the two fingers in pixels. It is positive when
         // spreading and negative when pinching.
-        float curMagia = curPos.magnitude - prePos.magnitude;
+        float distanceChange = curPos.magnitude - prePos.magnitude;
 
 
         //스케일값
-        float nextScale = Mathf.Clamp(_target.localScale.x + curMagia * zoomPower, minScale, maxScale);
+        float nextScale = Mathf.Clamp(_target.localScale.x + distanceChange * zoomPower, minScale, maxScale);
         _target.localScale = Vector3.one * nextScale;
         curScale = nextScale;
 
@@ -86,7 +86,7 @@ public class ZoomController : Controller
 
 
         Vector3 moveDir = -((Vector2)Camera.main.ScreenToWorldPoint(_touches[0].position) - (Vector2)_target.position).normalized;
-        _target.Translate(moveDir * curMagia * moveSpeed);
+        _target.Translate(moveDir * distanceChange * moveSpeed);
         ClampPos();
 
         OnChangedScale?.Invoke(curScale);
@@ -108,10 +108,10 @@ public class ZoomController : Controller
         float curAddScale = curScale - minScale;
         // The allowed pan is half of the map's extra size in each direction. At scale 2 with min
         // 1, that is ±240; at min scale, the map is fixed at 0.
-        float maxiArea = MAP_SIZE * 0.5f * curAddScale;
+        float maxArea = MAP_SIZE * 0.5f * curAddScale;
 
-        MinMoveableArea = new Vector2(-maxiArea, -maxiArea);
-        MaxMoveableArea = new Vector2(maxiArea, maxiArea);
+        MinMoveableArea = new Vector2(-maxArea, -maxArea);
+        MaxMoveableArea = new Vector2(maxArea, maxArea);
     }
 
     /// <summary>
