@@ -63,7 +63,7 @@ public class CompleteMapImage : MonoBehaviour
         // 50 gives 0.3.
         if (!MonoSingleton<SettingMgr>.Instance.IsShowReviewPopUp &&
             ((float)MonoSingleton<MapMgr>.Instance.CompleteCount / 
-             (float)MonoSingleton<MapMgr>.Instance.list_MapInfo.Count) >= 0.3f)
+             MonoSingleton<MapMgr>.Instance.list_MapInfo.Count) >= 0.3f)
         {
             reviewPopUp.OpenPopUp();
             MonoSingleton<SettingMgr>.Instance.SetShowReviewPopUp();

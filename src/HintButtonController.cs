@@ -72,7 +72,7 @@ public class HintButtonController : MonoBehaviour
                 else if(!MonoSingleton<SettingMgr>.Instance.UseAutoCheck)
                 {
                     MapCell.CellState curState = mapChecker.GetCellState(x, y);
-                    if(mapChecker.GetCellState(x, y) == MapCell.CellState.ColorMark)
+                    if(curState == MapCell.CellState.ColorMark)
                     {
                         unsolvedCells.Add(new CellMotionInfo(x, y, curState, MapCell.CellState.CrossMark));
                     }

@@ -61,8 +61,8 @@ public class HowToLogicHintGroupController : MonoBehaviour {
         for(int y = 0; y < maxCellCount; y++) {
             var obj = Instantiate(pf_rowLogicHintGroup, rowLogicCanvas);
             // Row 0 is placed lowest: with 5 cells, row 0 sits at -4 cells and row 4 at 0.
-            obj.transform.transform.localPosition = new Vector3(0f, cellSize * (y - (maxCellCount - 1)));
-            obj.transform.transform.localScale = cellScale;
+            obj.transform.localPosition = new Vector3(0f, cellSize * (y - (maxCellCount - 1)));
+            obj.transform.localScale = cellScale;
             _rowLogicHintGroups[y] = obj.GetComponentInChildren<LogicHintGroup>();
             _rowLogicHintGroups[y].parent = obj.transform;
             var check = _rowLogicHintGroups[y].AddLogicHint(CreateRowLogicInfo(y, mapRenderer.IsColorPixel));

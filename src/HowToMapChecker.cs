@@ -184,9 +184,7 @@ public class HowToMapChecker : MonoBehaviour {
             }
 
 
-            if(curState == MapCell.CellState.ColorMark) {
-            }
-            else {
+            if(curState != MapCell.CellState.ColorMark) {
                 _mapCells[y, x].DisposeCross();
             }
 

@@ -62,7 +62,7 @@ public class IntroAnimationController : MonoBehaviour {
 
         _animations.Add(() => {
             fadeImages[3].StartFade(3f);
-            leavesPaticle.gameObject.SetActive(true);
+            leavesPaticle.SetActive(true);
         });
 
         _animations.Add(() => {

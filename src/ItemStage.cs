@@ -35,11 +35,9 @@ public class ItemStage : MonoBehaviour {
             }
         }
         else {
-            string size = "";
-
             DataRect dataRect = _mapData.DATA_RECT;
             // Maps are square, so one size is shown twice, e.g. "10 X 10".
-            size = $"{dataRect.size}";
+            string size = $"{dataRect.size}";
             _sizeText.text = $"{size} X {size}";
 
             if(_mapData.IsSaved) {

@@ -54,7 +54,7 @@ public class LifeController : MonoBehaviour
         Destroy(lifes.Pop());
         // This returns true only when the life just lost was the last one. An empty stack returns
         // false.
-        return lifes.Count == 0 ? true : false;
+        return lifes.Count == 0;
     }
 
     public void GetReward()

@@ -94,8 +94,8 @@ public class LogicHintGroupController : MonoBehaviour
 		{
 			var row = Instantiate(pf_rowLogicHintGroup, rowLogicCanvas);
 			// Rows are placed upward from the bottom, so y = count-1 sits at 0.
-			row.transform.transform.localPosition = new Vector3(0, size * (y - (count - 1)));
-			row.transform.transform.localScale = scale;
+			row.transform.localPosition = new Vector3(0, size * (y - (count - 1)));
+			row.transform.localScale = scale;
 			_rowLogicHintGroups[y] = row.GetComponentInChildren<LogicHintGroup>();
 			_rowLogicHintGroups[y].parent = row.transform;
 			var check = _rowLogicHintGroups[y].AddLogicHint(CreateRowLogicInfo(y, mapRenderer.IsColorPixel));

@@ -71,7 +71,7 @@ public class MapChecker : MonoBehaviour
 
         // Lives, hints and saved cells come before the hint groups: their auto fill of empty lines
         // saves crosses with the current counts, which also marks the map saved.
-        var isSaved = MonoSingleton<Picross.MapMgr>.Instance.CurMapData.IsSaved;
+        var isSaved = MonoSingleton<MapMgr>.Instance.CurMapData.IsSaved;
         if (isSaved)
         {
             LoadSaveData();
@@ -80,7 +80,7 @@ public class MapChecker : MonoBehaviour
         {
             // New puzzles get size / 5 + 1 lives, e.g. a 15-wide map gets 4 and a 10-wide map gets
             // 3.
-            var count = MonoSingleton<Picross.MapMgr>.Instance.CurMapData.DATA_RECT.size / 5 + 1;
+            var count = MonoSingleton<MapMgr>.Instance.CurMapData.DATA_RECT.size / 5 + 1;
 
             for (int i = 0; i < count; i++)
             {
@@ -512,7 +512,7 @@ public class MapChecker : MonoBehaviour
     {
         MonoSingleton<SoundMgr>.Instance.PlayEfx("game_fail");
         // The save is deleted on loss and kept in _saveNode so a reward can restore it.
-        _saveNode = MonoSingleton<Picross.MapMgr>.Instance.DeleteSavedMap();
+        _saveNode = MonoSingleton<MapMgr>.Instance.DeleteSavedMap();
         FailPopUp.OpenPopUp();
     }
 
@@ -601,14 +601,14 @@ public class MapChecker : MonoBehaviour
         var idx = (y * mapRenderer.MaxCellCount) + x;
         CellSaveInfo info = new CellSaveInfo(idx, (int)_mapCells[y, x].State);
 
-        MonoSingleton<Picross.MapMgr>.Instance.SaveMap((int)MonoSingleton<Picross.MapMgr>.Instance.CurMapData.NUMBER, info, hintButtonController.RemainedHintCount, lifeController.GetLifeCount());
+        MonoSingleton<MapMgr>.Instance.SaveMap(MonoSingleton<MapMgr>.Instance.CurMapData.NUMBER, info, hintButtonController.RemainedHintCount, lifeController.GetLifeCount());
     }
 
     private void LoadSaveData()
     {
         var lastIndex = mapRenderer.MaxCellCount;
         //저장된 cellInfo가 있으면 로드
-        var saveCellInfos = MonoSingleton<Picross.MapMgr>.Instance.GetSavedMapCellInfos(out var remainedHint, out var remainedLife);
+        var saveCellInfos = MonoSingleton<MapMgr>.Instance.GetSavedMapCellInfos(out var remainedHint, out var remainedLife);
 
         hintButtonController.RemainedHintCount = remainedHint;
 
@@ -641,9 +641,9 @@ public class MapChecker : MonoBehaviour
     {
         if (_saveNode != null)
         {
-            MonoSingleton<Picross.MapMgr>.Instance.AddSavedMap(_saveNode);
+            MonoSingleton<MapMgr>.Instance.AddSavedMap(_saveNode);
         }
 
-        MonoSingleton<Picross.MapMgr>.Instance.SaveMap((int)MonoSingleton<Picross.MapMgr>.Instance.CurMapData.NUMBER, hintButtonController.RemainedHintCount, lifeController.GetLifeCount());
+        MonoSingleton<MapMgr>.Instance.SaveMap(MonoSingleton<MapMgr>.Instance.CurMapData.NUMBER, hintButtonController.RemainedHintCount, lifeController.GetLifeCount());
     }
 }

@@ -177,13 +177,13 @@ public class StoryStageController : MonoBehaviour
         if (_bigMapData.IsCompleted)
         {
             storyNameText.gameObject.SetActive(false);
-            scrollView.gameObject.SetActive(true);
+            scrollView.SetActive(true);
             infoText.text = _bigMapData.MAP_INFO;
         }
         else
         {
             storyNameText.gameObject.SetActive(true);
-            scrollView.gameObject.SetActive(false);
+            scrollView.SetActive(false);
             storyNameText.text = _bigMapData.MAP_NAME;
         }
         pageText.text = (page + 1) + "/" + MAX_PAGE;

@@ -180,8 +180,6 @@ public class TouchController : Controller
         Vector2 mapMin = mainCam.WorldToScreenPoint(bounds.min);
         Vector2 mapMax = mainCam.WorldToScreenPoint(bounds.max);
 
-        float speed = 0;
-
         //맵 바깥을 못넘어가게 하기
         touchPos = new Vector2(Mathf.Clamp(touchPos.x, mapMin.x, mapMax.x), Mathf.Clamp(touchPos.y, mapMin.y, mapMax.y));
 
@@ -254,7 +252,7 @@ public class TouchController : Controller
 
         mapController.LastTouchIndex = nowTouchIndex;
 
-        speed = 250f;
+        float speed = 250f;
         // The slide speed is 250 units per second on each held axis, and diagonal motion is
         // normalized to the same speed.
         zoomController.MoveSlide(moveDir.normalized * speed * Time.deltaTime);

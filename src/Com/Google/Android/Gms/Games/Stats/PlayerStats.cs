@@ -3,7 +3,7 @@ namespace Com.Google.Android.Gms.Games.Stats
 	/// <summary>
 	/// Player statistics such as sessions, spending, and churn probability.
 	/// </summary>
-	public  interface PlayerStats
+	public interface PlayerStats
 	{
 		float getAverageSessionLength();
 		

@@ -2,7 +2,7 @@ using Com.Google.Android.Gms.Common.Api;
 
 namespace Com.Google.Android.Gms.Games.Stats
 {
-	public  interface Stats
+	public interface Stats
 	{
 		/// <summary>
 		/// The bool argument is passed straight to the platform call.
