@@ -14,7 +14,7 @@ public class PlayJobTests : GameTest
 {
     private static readonly string[] Heart = { ".#.#.", "#####", "##.##", ".###.", ".#.#." };
 
-    // J3: the tutorial steps its pages, masks block touches, each asked line turns the page and the picture ends at Complete.
+    // The tutorial steps its pages, masks block touches, each asked line turns the page and the picture ends at Complete.
     [Fact]
     public void TutorialTeachesAndEndsAtComplete()
     {
@@ -42,7 +42,7 @@ public class PlayJobTests : GameTest
         WaitScene("Complete");
     }
 
-    // J3: CancelButton and Escape leave the tutorial for Page1.
+    // CancelButton and Escape leave the tutorial for Page1.
     [Fact]
     public void TutorialCancelAndEscapeGoToPage1()
     {
@@ -57,7 +57,7 @@ public class PlayJobTests : GameTest
         WaitScene("Page1");
     }
 
-    // J8: clues come from the picture; straight (and axis-locked) drags fill or cross; solved lines are bracketed and crossed; the board resumes as left.
+    // Clues come from the picture; straight (and axis-locked) drags fill or cross; solved lines are bracketed and crossed; the board resumes as left.
     [Fact]
     public void DragsMarkRunsAndTheBoardResumes()
     {
@@ -74,7 +74,7 @@ public class PlayJobTests : GameTest
         Assert.Equal(board, Game.Board());
     }
 
-    // J8: the finished picture records its completion locally and in the cloud save, then loads Complete.
+    // The finished picture records its completion locally and in the cloud save, then loads Complete.
     [Fact]
     public void FinishedPictureRecordsCompletion()
     {
@@ -88,7 +88,7 @@ public class PlayJobTests : GameTest
         Assert.True(new BitArray(File.ReadAllBytes(cloud))[0]);
     }
 
-    // J9: the pad shows the cursor, wraps, repeats after 0.3 s then every 0.2 s, and held O fills the cells passed.
+    // The pad shows the cursor, wraps, repeats after 0.3 s then every 0.2 s, and held O fills the cells passed.
     [Fact]
     public void PadMovesTheCursorAndHeldOFills()
     {
@@ -113,7 +113,7 @@ public class PlayJobTests : GameTest
         Assert.Equal("####.", Cells[1]);
     }
 
-    // J9: in one-hand mode the centre button marks the cell under the pad cursor.
+    // In one-hand mode the centre button marks the cell under the pad cursor.
     [Fact]
     public void OneHandModeMarksWithTheCentreButton()
     {
@@ -128,7 +128,7 @@ public class PlayJobTests : GameTest
         Assert.Equal("#....", Cells[1]);
     }
 
-    // J10: a two-finger spread zooms up to 2x, one finger pans within bounds, a pad press brings the board back.
+    // A two-finger spread zooms up to 2x, one finger pans within bounds, a pad press brings the board back.
     [Fact]
     public void SpreadZoomsPanStaysInBoundsAndThePadResets()
     {
@@ -151,7 +151,7 @@ public class PlayJobTests : GameTest
         Assert.True(mover.localPosition == Vector3.zero);
     }
 
-    // J11: a wrong fill is a red cross and costs a life; the last life fails and drops the save; the reward revives; replay and list work.
+    // A wrong fill is a red cross and costs a life; the last life fails and drops the save; the reward revives; replay and list work.
     [Fact]
     public void MistakesCostLivesFailAndRevive()
     {
@@ -181,7 +181,7 @@ public class PlayJobTests : GameTest
         WaitScene("PageItem2");
     }
 
-    // J12: with auto check off the undo and redo buttons show, a stroke undone and redone comes back, and undo after a resume keeps the loaded cells.
+    // With auto check off the undo and redo buttons show, a stroke undone and redone comes back, and undo after a resume keeps the loaded cells.
     [Fact]
     public void UndoAndRedoAStroke()
     {
@@ -200,7 +200,7 @@ public class PlayJobTests : GameTest
         Assert.Equal(("#####", "....."), (Cells[1], Cells[0]));
     }
 
-    // J13: a hint fixes two cells of a 5x5 board, the count is kept in the save, and three hints use the button up.
+    // A hint fixes two cells of a 5x5 board, the count is kept in the save, and three hints use the button up.
     [Fact]
     public void HintsFixCellsAndAreCounted()
     {
@@ -218,7 +218,7 @@ public class PlayJobTests : GameTest
         Assert.False(Game.Click("HintButton"));
     }
 
-    // J14: the settings closed in Play apply map colour, auto check, zoom and one-hand mode, and stay after a relaunch.
+    // The settings closed in Play apply map colour, auto check, zoom and one-hand mode, and stay after a relaunch.
     [Fact]
     public void SettingsApplyOnCloseAndAreKept()
     {
@@ -239,7 +239,7 @@ public class PlayJobTests : GameTest
         Assert.Equal(new[] { -30f, -30, -30, -30, -30, -30, 30 }, toggles.Select(t => Engine.Find(t, true).transform.Find("Knob").localPosition.x));
     }
 
-    // J15: Complete shows the picture, its name and the success sound, one interstitial per 30 s, and returns to the list.
+    // Complete shows the picture, its name and the success sound, one interstitial per 30 s, and returns to the list.
     [Fact]
     public void CompleteShowsThePictureTheAdAndReturns()
     {
@@ -266,7 +266,7 @@ public class PlayJobTests : GameTest
         WaitScene("PageItem2");
     }
 
-    // J15: with 30 % of maps done the review pop-up opens once, and its two yes steps open the store.
+    // With 30 % of maps done the review pop-up opens once, and its two yes steps open the store.
     [Fact]
     public void ReviewPopUpOpensOnceAndLeadsToTheStore()
     {
